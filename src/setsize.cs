@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class setsize : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	    
+        // Runs hernya after half a second, once the slider has laid itself out.
+        Invoke("hernya", 0.5f);
+
+
+        // Aspect ratio 1.5 or below, e.g. 1024x768 gives 1.33, shrinks handles to 60.
+        if ((float)Screen.width / (float)Screen.height <= 1.5f)
+        {
+            GameObject bb;
+            foreach (Transform child in transform)
+            {
+                bb = child.gameObject;
+                if ((bb.GetComponent<UISlider>() != null) )
+                {
+                    // Assumes every slider child keeps its handle sprite at child index 2.
+                    bb.transform.GetChild(2).gameObject.GetComponent<UISprite>().width = 60;
+                    bb.transform.GetChild(2).gameObject.GetComponent<UISprite>().height = 60;
+                }
+            }
+
+        }
+        else
+        {
+            // Wider screens, e.g. 1920x1080 at 1.78, size only the slider at parent child 4.
+            transform.parent.GetChild(4).GetChild(2).gameObject.GetComponent<UISprite>().width = 84;
+            transform.parent.GetChild(4).GetChild(2).gameObject.GetComponent<UISprite>().height =84;
+        }
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+    private void hernya()
+    {
+       
+        // Nudging the value up and back down makes the slider refresh its handle position.
+        transform.parent.GetChild(4).gameObject.GetComponent<UISlider>().value += 0.1f;
+        Transform p = gameObject.transform.parent.GetChild(4).GetChild(2);
+        Vector3 pos = p.localPosition;
+        pos.Set(p.localPosition.x, 0f, 0f);
+        transform.parent.GetChild(4).gameObject.GetComponent<UISlider>().value -= 0.1f;
+    }
+}
