@@ -1,8 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Has no members.
+/// An object of a Core with its function name, as GetObjByFunc returns them.
 /// </summary>
 public class Conteiner
 {
+    public GameObject GO;
+    public string func;
 }

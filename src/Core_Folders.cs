@@ -163,11 +163,6 @@ public class Core_Folders : Core {
     /// </summary>
     string UpFolder(string str_input)
     {
-        // если кликнули в root папку
-        if (str_input == SearchRootPath()) {
-            return str_input;
-        }
-
         string buffer_1 = string.Empty;
         string buffer_2 = string.Empty;
         int _i = 1;

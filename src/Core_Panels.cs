@@ -63,6 +63,7 @@ public class Core_Panels : Core {
                     } else {
                         Panels[obj].OpenClose();
                     }
+                    SetEscapeMessege("Close");
                 }
                 break;
         }

@@ -151,6 +151,7 @@ public class Core_RecToWAW : Core {
             PlayerPrefs.SetInt("NofRec", NofRec);
             NofRec = PlayerPrefs.GetInt("NofRec", 0);
             
+            string savedName = fileName;
             fileName = "Record" + NofRec + ".wav";
 
             //Отрисовка панели файла записи
@@ -162,7 +163,7 @@ public class Core_RecToWAW : Core {
             PathLabel.GetComponent<UISprite>().width = PathWidget.GetComponent<UIWidget>().width;
             PathLabel.GetComponent<UISprite>().height = PathWidget.GetComponent<UIWidget>().height;
             //Отрисовка лейбла с путем к файлу
-            PathLabel.transform.FindChild("Label").GetComponent<UILabel>().text = filePath + fileName;
+            PathLabel.transform.FindChild("Label").GetComponent<UILabel>().text = filePath + "/" + savedName;
             // Expects a button still tagged "save". The click handler switches it to "start" only
             // after SaveRec returns.
             PathLabel.GetComponent<destroyPathVisual>().SaveRec = GetObjByFunc("save")[0].GO;

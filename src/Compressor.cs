@@ -1,0 +1,5 @@
+/// <summary>
+/// Declared by EffectRack, which builds none.
+/// </summary>
+public class Compressor {
+}
