@@ -141,8 +141,8 @@ public static class Program
         StringBuilder text = new StringBuilder();
         text.AppendLine(go.name + " active=" + go.activeSelf + " position=" + go.transform.localPosition);
         foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform))) {
-            text.AppendLine("  " + c.GetType().Name);
-            for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType) {
+            text.AppendLine("  " + c.GetType().Name + (c is Behaviour ? " enabled=" + ((Behaviour)c).enabled : ""));
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType) {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
                     if (!f.Name.StartsWith("<")) text.AppendLine("    " + f.Name + " = " + Value(f.GetValue(c)));
                 }
@@ -157,7 +157,10 @@ public static class Program
         if (value == null) return "null";
         if (value is UnityEngine.Object) return ((UnityEngine.Object)value).name;
         if (value is string) return (string)value;
-        if (value is System.Collections.IEnumerable) return "[" + string.Join(", ", ((System.Collections.IEnumerable)value).Cast<object>().Select(Value)) + "]";
+        if (value is System.Collections.IEnumerable) {
+            object[] items = ((System.Collections.IEnumerable)value).Cast<object>().ToArray();
+            return "[" + string.Join(", ", items.Take(12).Select(Value)) + (items.Length > 12 ? ", ... " + items.Length + " in all" : "") + "]";
+        }
         return Convert.ToString(value, CultureInfo.InvariantCulture);
     }
 }

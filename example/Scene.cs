@@ -102,7 +102,9 @@ public static class Scene
 
         // The audio output: effects first, then the recorder, so a recording carries the effects.
         GameObject output = Obj("Output");
-        Add<EffectRack>(output).del_delay = 0.25f;
+        EffectRack rack = Add<EffectRack>(output);
+        rack.del_delay = 0.25f;
+        rack.eq_0 = rack.eq_1 = rack.eq_2 = rack.eq_3 = rack.eq_4 = rack.eq_5 = rack.eq_6 = rack.eq_7 = 0.5f;
         Core_RecToWAW recorder = Add<Core_RecToWAW>(output);
         GameObject recButton = Button("RecButton", null, "b_round_rec0", atlas);
         GameObject stopButton = Button("StopButton", null, "row", atlas);

@@ -9,15 +9,15 @@ public class Equalizer : SoundEffect {
 
     float[] levels;
     // b0, b1, b2, a1, a2 of each band
-    float[,] coef;
+    double[,] coef;
     // last two inputs and outputs of each band and channel
-    float[,] state;
+    double[,] state;
 
     public Equalizer(int bands)
     {
         levels = new float[bands];
-        coef = new float[bands, 5];
-        state = new float[bands * 2, 4];
+        coef = new double[bands, 5];
+        state = new double[bands * 2, 4];
         for (int i = 0; i < bands; i++) {
             levels[i] = 0.5f;
         }
@@ -30,11 +30,11 @@ public class Equalizer : SoundEffect {
         double gain = Math.Pow(10, (level - 0.5) * 24 / 40);
         double alpha = Math.Sin(w) / (2 * Math.Sqrt(2));
         double a0 = 1 + alpha / gain;
-        coef[band, 0] = (float)((1 + alpha * gain) / a0);
-        coef[band, 1] = (float)(-2 * Math.Cos(w) / a0);
-        coef[band, 2] = (float)((1 - alpha * gain) / a0);
+        coef[band, 0] = ((1 + alpha * gain) / a0);
+        coef[band, 1] = (-2 * Math.Cos(w) / a0);
+        coef[band, 2] = ((1 - alpha * gain) / a0);
         coef[band, 3] = coef[band, 1];
-        coef[band, 4] = (float)((1 - alpha / gain) / a0);
+        coef[band, 4] = ((1 - alpha / gain) / a0);
     }
 
     protected override void Process(ref float left, ref float right)
@@ -50,12 +50,12 @@ public class Equalizer : SoundEffect {
     float Filter(int band, int channel, float x)
     {
         int s = band * 2 + channel;
-        float y = coef[band, 0] * x + coef[band, 1] * state[s, 0] + coef[band, 2] * state[s, 1]
+        double y = coef[band, 0] * x + coef[band, 1] * state[s, 0] + coef[band, 2] * state[s, 1]
                   - coef[band, 3] * state[s, 2] - coef[band, 4] * state[s, 3];
         state[s, 1] = state[s, 0];
         state[s, 0] = x;
         state[s, 3] = state[s, 2];
         state[s, 2] = y;
-        return y;
+        return (float)y;
     }
 }
