@@ -16,7 +16,10 @@ static class Host
 
     public static string Open(int width = 1280, int height = 720, Action change = null, bool keepData = false)
     {
-        if (!keepData) Data = Directory.CreateTempSubdirectory("mixer").FullName;
+        if (!keepData) {
+            if (Data != null) Directory.Delete(Data, true);
+            Data = Directory.CreateTempSubdirectory("mixer").FullName;
+        }
         Program.Build(Data, width, height);
         if (change != null) change();
         return Program.Start();
