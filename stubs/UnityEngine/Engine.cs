@@ -29,7 +29,7 @@ namespace UnityEngine
         // The objects of the scene that are alive, prefabs left out.
         public static IEnumerable<GameObject> Scene()
         {
-            return objects.Where(go => !go.dead && !Root(go).asset).ToList();
+            return objects.Where(go => !Root(go).asset).ToList();
         }
 
         static GameObject Root(GameObject go)
@@ -76,7 +76,7 @@ namespace UnityEngine
                 Start(mb);
             }
             foreach (MonoBehaviour mb in live) {
-                if (mb.enabled && !mb.gameObject.dead) Call(mb, "Update");
+                if (mb.enabled) Call(mb, "Update");
             }
             foreach (MonoBehaviour mb in live) {
                 foreach (KeyValuePair<float, string> due in mb.invokes.Where(i => i.Key <= Time.time).ToList()) {
