@@ -153,7 +153,10 @@ public class Core_Folders : Core {
             RepositionScrollView();
 
         } catch (UnauthorizedAccessException) {
-            DirLoad(UpFolder(scr_path));
+            // At the top there is no folder left to try.
+            if (back_folder != scr_path) {
+                DirLoad(UpFolder(scr_path));
+            }
         }
     }
 

@@ -40,6 +40,8 @@ public class Core_RecToWAW : Core {
     private bool recOutput;
     // Поток на запись
     private FileStream fileStream;
+    // Keeps the audio thread's writes apart from the main thread's header and Close.
+    private readonly object streamLock = new object();
 
     // Данные для визуализатора спектра
     private float V_vis_time_start;
@@ -132,8 +134,10 @@ public class Core_RecToWAW : Core {
     // Удалить пустой файл
     public void DeleteEmpty() {
         if (recOutput){
-            WriteHeader();
-            recOutput = !recOutput;
+            lock (streamLock) {
+                WriteHeader();
+                recOutput = !recOutput;
+            }
             if (File.Exists(filePath + "/" + fileName))
                 File.Delete(filePath + "/" + fileName);
         }
@@ -143,8 +147,10 @@ public class Core_RecToWAW : Core {
         // WriteHeader closes the stream. The counter then advances so the next recording gets a
         // new file name.
         if (recOutput) {
-            WriteHeader();
-            recOutput = !recOutput;
+            lock (streamLock) {
+                WriteHeader();
+                recOutput = !recOutput;
+            }
 
             //Инкремент номера файла для новой записи и сохранение
             NofRec++;
@@ -191,8 +197,10 @@ public class Core_RecToWAW : Core {
         }
         // Runs on the audio thread. Samples arrive interleaved by channel and are written in that
         // order.
-        if (recOutput) {
-            ConvertAndWrite(original);
+        lock (streamLock) {
+            if (recOutput) {
+                ConvertAndWrite(original);
+            }
         }
     }
 
@@ -208,9 +216,9 @@ public class Core_RecToWAW : Core {
         int rescaleFactor = 32767; //to convert float to Int16
 
         for (int i = 0; i < dataSource.Length; i++) {
-            // Samples are expected in -1..1. 0.5 becomes 16383 because the cast truncates, and -1
+            // Samples beyond -1..1 are clipped. 0.5 becomes 16383 because the cast truncates, and -1
             // becomes -32767.
-            intData[i] = (short)(dataSource[i] * rescaleFactor);
+            intData[i] = (short)(Mathf.Clamp(dataSource[i], -1f, 1f) * rescaleFactor);
             Byte[] byteArr = new Byte[2];
             // BitConverter follows the device byte order, while WAV stores little-endian values.
             byteArr = System.BitConverter.GetBytes(intData[i]);

@@ -14,8 +14,8 @@ public class CrossProm : MonoBehaviour
 		private void Start ()
 		{
 				// The editor position is where the panel shows. The tween "from" sits the panel
-				// height minus 5 above it, so a height of 300 gives y + 295. PlayForward hides the
-				// panel and PlayReverse shows it.
+				// height minus 5 above it, so a height of 300 gives y + 295. PlayForward shows the
+				// panel and PlayReverse hides it.
 				Vector3 pos = Panel.transform.localPosition;
 				Panel.GetComponent<TweenPosition> ().to = pos;
 				pos.y += Panel.GetComponent<UIWidget> ().height - 5;
@@ -40,12 +40,12 @@ public class CrossProm : MonoBehaviour
 
 		public void ShowCrossPanel ()
 		{
-				Panel.GetComponent<TweenPosition> ().PlayReverse ();
+				Panel.GetComponent<TweenPosition> ().PlayForward ();
 		}
 
 		public void HideCrossPanel ()
 		{
-				Panel.GetComponent<TweenPosition> ().PlayForward ();
+				Panel.GetComponent<TweenPosition> ().PlayReverse ();
 		}
 
 

@@ -105,12 +105,19 @@ public class EffectRack : MonoBehaviour {
 	/// </summary>
 	void Update(){
 		//This boolean is used to toggle the effect at the inspector
-		if (delay.effectEnabled!=delay_enabled )
+		if (delay.effectEnabled!=delay_enabled ) {
 			delay.effectEnabled =delay_enabled;
+			delay.SetDelay(del_delay);
+			delay.SetDecay(del_decay);
+			delay.SetMixLevel(del_mix);
+		}
 
 		//This boolean is used to toggle the effect at the inspector
-		if (reverb.effectEnabled!=reverb_enabled)
+		if (reverb.effectEnabled!=reverb_enabled) {
 			reverb.effectEnabled = reverb_enabled;
+			reverb.SetDecay(rev_decay);
+			reverb.SetMixLevel(rev_mix);
+		}
 
 		if (eq.effectEnabled != eq_enabled)
 			eq.effectEnabled = eq_enabled;
@@ -175,9 +182,10 @@ public class EffectRack : MonoBehaviour {
 			del_delay = 0; 
 			del_mix = 0;	
 		}
-		// New numbers reach the effect only while it is enabled. Otherwise only the fields keep
-		// them.
+		// New numbers reach the effect while it is enabled. Otherwise the fields keep them until
+		// Update enables it.
 		if (delay_enabled){
+			delay.SetDelay(del_delay);
 			delay.SetDecay(del_decay); 
 			delay.SetMixLevel(del_mix);
 		}

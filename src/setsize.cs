@@ -40,11 +40,13 @@ public class setsize : MonoBehaviour {
     private void hernya()
     {
        
-        // Nudging the value up and back down makes the slider refresh its handle position.
+        // Nudging the value up and back makes the slider refresh its handle position.
+        float value = transform.parent.GetChild(4).gameObject.GetComponent<UISlider>().value;
         transform.parent.GetChild(4).gameObject.GetComponent<UISlider>().value += 0.1f;
         Transform p = gameObject.transform.parent.GetChild(4).GetChild(2);
         Vector3 pos = p.localPosition;
         pos.Set(p.localPosition.x, 0f, 0f);
-        transform.parent.GetChild(4).gameObject.GetComponent<UISlider>().value -= 0.1f;
+        p.localPosition = pos;
+        transform.parent.GetChild(4).gameObject.GetComponent<UISlider>().value = value;
     }
 }

@@ -8,11 +8,11 @@ public class EffectTests
     public void TheDelayEchoesAtItsTimeScaledByMixAndFeedback()
     {
         Host.Open();
-        Host.Run("send Output ChngDelay true", "send Output SetDelayValue 1");
-        float[] output = Host.Record(Host.Impulse(23000));
+        Host.Run("send Output SetDelayValue 1", "send Output ChngDelay true");
+        float[] output = Host.Record(Host.Impulse(90000));
         Assert.Equal(0.5f, output[0], 3);
-        Assert.Equal(0.25f, output[11025], 3);
-        Assert.Equal(0.175f, output[22050], 3);
+        Assert.Equal(0.25f, output[44100], 3);
+        Assert.Equal(0.175f, output[88200], 3);
         Assert.Equal(3, output.Count(s => s != 0));
     }
 
@@ -32,7 +32,7 @@ public class EffectTests
     public void TheReverbLeavesADecayingTail()
     {
         Host.Open();
-        Host.Run("send Output ChngReverb true", "send Output SetReverbValue 0.5");
+        Host.Run("send Output SetReverbValue 0.5", "send Output ChngReverb true");
         float[] output = Host.Record(Host.Impulse(8000));
         Assert.All(output.Skip(1).Take(1322), s => Assert.Equal(0f, s));
         float early = output.Skip(1323).Take(1500).Sum(Math.Abs), late = output.Skip(2823).Take(1500).Sum(Math.Abs);
@@ -60,8 +60,8 @@ public class EffectTests
     {
         Host.Open();
         Host.Run("send Output ChngDelay true", "send Output SetDelayValue 1", "pause");
-        Assert.Equal(0f, Host.Record(Host.Impulse(12000))[11025]);
+        Assert.Equal(0f, Host.Record(Host.Impulse(45000))[44100]);
         Host.Run("resume");
-        Assert.Equal(0.25f, Host.Record(Host.Impulse(12000))[11025], 3);
+        Assert.Equal(0.25f, Host.Record(Host.Impulse(45000))[44100], 3);
     }
 }

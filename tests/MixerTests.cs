@@ -10,6 +10,8 @@ public class MixerTests
     public void CrossfaderFollowsTheLogCurveAndADoubleClickCentresIt()
     {
         Host.Open();
+        Host.Run("slide CrossFader 0.95", "wait 0.6");
+        Assert.Equal(0.95f, Host.Get<UIScrollBar>("CrossFader").value);
         float side = (float)Math.Log(1.5, 2) * 0.5f;
         Host.Run("slide CrossFader 0.25");
         Assert.Equal(0.5f, Volume("PlayerLeft"), 4);

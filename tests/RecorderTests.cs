@@ -27,6 +27,8 @@ public class RecorderTests
         Host.Run("click StopButton");
         Assert.Equal(Path.Combine(Host.Data, "Record1.wav"), Label());
         Assert.Equal("b_round_rec0", Host.Get<UISprite>("RecButton/Background").spriteName);
+        Host.Get<Core_RecToWAW>("Output").V_mnog = 2f;
+        Assert.Equal(new[] { 1f, -1f }, Host.Record(new[] { 0.9f, -0.9f }).Take(2));
     }
 
     [Fact]

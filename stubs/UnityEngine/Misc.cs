@@ -87,6 +87,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Log(float f, float p) { return (float)Math.Log(f, p); }
+        public static float Clamp(float value, float min, float max) { return Math.Clamp(value, min, max); }
     }
 
     public struct Vector3
