@@ -5,22 +5,22 @@ public class setsize : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	    
-        // Runs hernya after half a second, once the slider has laid itself out.
-        Invoke("hernya", 0.5f);
+        // Runs RefreshSlider after half a second, once the slider has laid itself out.
+        Invoke("RefreshSlider", 0.5f);
 
 
         // Aspect ratio 1.5 or below, e.g. 1024x768 gives 1.33, shrinks handles to 60.
-        if ((float)Screen.width / (float)Screen.height <= 1.5f)
+        if ((float)Screen.width / Screen.height <= 1.5f)
         {
-            GameObject bb;
+            GameObject childObject;
             foreach (Transform child in transform)
             {
-                bb = child.gameObject;
-                if ((bb.GetComponent<UISlider>() != null) )
+                childObject = child.gameObject;
+                if ((childObject.GetComponent<UISlider>() != null) )
                 {
                     // Assumes every slider child keeps its handle sprite at child index 2.
-                    bb.transform.GetChild(2).gameObject.GetComponent<UISprite>().width = 60;
-                    bb.transform.GetChild(2).gameObject.GetComponent<UISprite>().height = 60;
+                    childObject.transform.GetChild(2).gameObject.GetComponent<UISprite>().width = 60;
+                    childObject.transform.GetChild(2).gameObject.GetComponent<UISprite>().height = 60;
                 }
             }
 
@@ -37,7 +37,7 @@ public class setsize : MonoBehaviour {
 	void Update () {
 	
 	}
-    private void hernya()
+    private void RefreshSlider()
     {
        
         // Nudging the value up and back makes the slider refresh its handle position.
