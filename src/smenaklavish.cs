@@ -6,35 +6,35 @@ using UnityEngine;
 public class smenaklavish : MonoBehaviour
 {
     public UIAtlas _atlas;
-    GameObject ch;
+    GameObject key;
 	void Start () {
         foreach (Transform child in transform)
         {
-            ch = child.gameObject ;
+            key = child.gameObject ;
             // Only keys still on the old sprite names change; any other key is left alone.
-            if (ch.GetComponentInChildren<UISprite>().spriteName == "piano_white0_android")
+            if (key.GetComponentInChildren<UISprite>().spriteName == "piano_white0_android")
             {
                 // Atlas must be set before the sprite name so the name resolves in the new atlas.
-                ch.GetComponentInChildren<UISprite>().atlas = _atlas;
-                ch.GetComponentInChildren<UISprite>().spriteName = "key-white_off";
+                key.GetComponentInChildren<UISprite>().atlas = _atlas;
+                key.GetComponentInChildren<UISprite>().spriteName = "key-white_off";
 
                 // The button states must match the new names, or hover and release restore the old
                 // graphic.
-                ch.GetComponent<UIButton>().normalSprite = "key-white_off";
-                ch.GetComponent<UIButton>().hoverSprite = "key-white_off";
-                ch.GetComponent<UIButton>().pressedSprite = "key-white_on";
+                key.GetComponent<UIButton>().normalSprite = "key-white_off";
+                key.GetComponent<UIButton>().hoverSprite = "key-white_off";
+                key.GetComponent<UIButton>().pressedSprite = "key-white_on";
                 
 
             }
-            if (ch.GetComponentInChildren<UISprite>().spriteName == "piano_black0_android")
+            if (key.GetComponentInChildren<UISprite>().spriteName == "piano_black0_android")
             {
-                ch.GetComponentInChildren<UISprite>().atlas = _atlas;
-                ch.GetComponentInChildren<UISprite>().spriteName = "key-black_off";
+                key.GetComponentInChildren<UISprite>().atlas = _atlas;
+                key.GetComponentInChildren<UISprite>().spriteName = "key-black_off";
                 
 
-                ch.GetComponent<UIButton>().normalSprite = "key-black_off";
-                ch.GetComponent<UIButton>().hoverSprite = "key-black_off";
-                ch.GetComponent<UIButton>().pressedSprite = "key-black_on";
+                key.GetComponent<UIButton>().normalSprite = "key-black_off";
+                key.GetComponent<UIButton>().hoverSprite = "key-black_off";
+                key.GetComponent<UIButton>().pressedSprite = "key-black_on";
             }
         }
 

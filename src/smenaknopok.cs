@@ -5,36 +5,36 @@ using UnityEngine;
 /// </summary>
 public class smenaknopok : MonoBehaviour {
     public UIAtlas _atlas;
-    GameObject ch;
-    GameObject ch1;
+    GameObject pad;
+    GameObject adjustor;
 	void Start () {
         foreach (Transform child in transform)
         {
            // Each child must hold the adjustor at index 0 and the pad button at index 1.
-           ch = child.GetChild(1).gameObject;
-            ch1 = child.GetChild(0).gameObject;
+           pad = child.GetChild(1).gameObject;
+            adjustor = child.GetChild(0).gameObject;
 
-            if (ch.GetComponentInChildren<UISprite>().spriteName == "b_pad0")
+            if (pad.GetComponentInChildren<UISprite>().spriteName == "b_pad0")
             {
                 // Atlas goes first so the new sprite name is looked up in it.
-                ch.GetComponentInChildren<UISprite>().atlas = _atlas;
-                ch.GetComponentInChildren<UISprite>().spriteName = "pad_off";
+                pad.GetComponentInChildren<UISprite>().atlas = _atlas;
+                pad.GetComponentInChildren<UISprite>().spriteName = "pad_off";
 
 
-                ch.GetComponent<UIButton>().normalSprite = "pad_off";
-                ch.GetComponent<UIButton>().hoverSprite = "pad_off";
-                ch.GetComponent<UIButton>().pressedSprite = "pad_on";
+                pad.GetComponent<UIButton>().normalSprite = "pad_off";
+                pad.GetComponent<UIButton>().hoverSprite = "pad_off";
+                pad.GetComponent<UIButton>().pressedSprite = "pad_on";
             }
 
-            if (ch1.GetComponentInChildren<UISprite>().spriteName == "adjustor0")
+            if (adjustor.GetComponentInChildren<UISprite>().spriteName == "adjustor0")
             {
-                ch1.GetComponentInChildren<UISprite>().atlas = _atlas;
-                ch1.GetComponentInChildren<UISprite>().spriteName = "slider-pads";
+                adjustor.GetComponentInChildren<UISprite>().atlas = _atlas;
+                adjustor.GetComponentInChildren<UISprite>().spriteName = "slider-pads";
 
 
                 // Both knob states get one sprite, so the knob looks the same either way.
-                ch1.GetComponent<UIKnob>().playSprite = "slider-pads";
-                ch1.GetComponent<UIKnob>().pauseSprite = "slider-pads";
+                adjustor.GetComponent<UIKnob>().playSprite = "slider-pads";
+                adjustor.GetComponent<UIKnob>().pauseSprite = "slider-pads";
             }
 
         }
