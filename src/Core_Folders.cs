@@ -122,17 +122,17 @@ public class Core_Folders : Core {
                 for (int i = 0; i < getFiles.Length; i++) {
 
                     System.IO.FileInfo fileInfo = new System.IO.FileInfo(getFiles[i]);
-                    bool flag = false;
+                    bool tooLarge = false;
 
                     // Files over 38,000,000 bytes are left out of the list.
                     if (fileInfo.Length > 38000000) {
-                        flag = true;
+                        tooLarge = true;
                     }
 
                     // The extension check is case-sensitive and uses only the last three
                     // characters, so "MP3" is left out.
                     if (GetPostfixByPath(getFiles[i]) == "mp3" || GetPostfixByPath(getFiles[i]) == "wav") {
-                        if (flag == false) {
+                        if (tooLarge == false) {
                             GameObject _go_0 = GameObject.Instantiate(GetObjByFunc("prefab")[0].GO) as GameObject;
                             _go_0.gameObject.transform.parent = GetObjByFunc("grid")[0].GO.transform;
                             _go_0.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
@@ -168,19 +168,19 @@ public class Core_Folders : Core {
     {
         string buffer_1 = string.Empty;
         string buffer_2 = string.Empty;
-        int _i = 1;
+        int separatorsToFind = 1;
 
         for (int i = 0; i < str_input.Length - 1; i++) {
             buffer_2 += str_input[i];
 
             if (str_input[i] == '/' || str_input[i] == '\\') {
-                _i--;
+                separatorsToFind--;
                 buffer_1 += buffer_2;
                 buffer_2 = string.Empty;
             }
         }
 
-        if (_i > 0) {
+        if (separatorsToFind > 0) {
             return str_input;
         }
 

@@ -311,16 +311,16 @@ public class Core_RecToWAW : Core {
     // Путь к папке на уровень выше
     string UpFolder(string str_input) {
         string str_output = string.Empty;
-        var bf = string.Empty;
-        var rezult = 1;
+        var buffer = string.Empty;
+        var separatorsToFind = 1;
         for (int i = 0; i < str_input.Length - 1; i++) {
-            bf += str_input[i];
+            buffer += str_input[i];
             if (str_input[i] == '/' || str_input[i] == '\\') {
-                rezult--;
-                str_output += bf;
-                bf = string.Empty;
+                separatorsToFind--;
+                str_output += buffer;
+                buffer = string.Empty;
             }
         }
-        return rezult > 0 ? str_input : str_output;
+        return separatorsToFind > 0 ? str_input : str_output;
     }
 }
