@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The scene that Unity would load, built in code: the objects of every job, named and laid out as
+/// The scene that Unity would load, built in code: the objects of every script, named and laid out as
 /// the scripts look them up, with their inspector values.
 /// </summary>
 public static class Scene
