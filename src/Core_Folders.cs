@@ -155,7 +155,7 @@ public class Core_Folders : Core {
         } catch (UnauthorizedAccessException) {
             // At the top there is no folder left to try.
             if (back_folder != scr_path) {
-                DirLoad(UpFolder(scr_path));
+                DirLoad(back_folder);
             }
         }
     }
